@@ -1,0 +1,114 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Date helpers using the device's local time and culture.
+/// </summary>
+public class DateUtil
+{
+    public static string GetTodayDate()
+    {
+        // The "d" format depends on culture, so the text is only comparable on the same device
+        // settings.
+        return DateTime.Now.ToString("d");
+    }
+
+    public static int DateDiff(DateTime dateStart, DateTime dateEnd)
+    {
+        // The round-trip through a short date string drops the time, so 23:59 to 00:01 the next
+        // day counts as 1.
+        var dStart = Convert.ToDateTime(dateStart.ToShortDateString());
+        var dEnd = Convert.ToDateTime(dateEnd.ToShortDateString());
+        return dEnd.Subtract(dStart).Days;
+    }
+
+    public static int SecondsDiff(string dateStart, string dateEnd)
+    {
+        var dStart = DateTimeSecondStringToDateTime(dateStart);
+        var dEnd = DateTimeSecondStringToDateTime(dateEnd);
+        return (int)dEnd.Subtract(dStart).TotalSeconds;
+    }
+
+    public static DateTime DateStringToDateTime(string dateStr)
+    {
+        // Expects "yyyy-M-d". A part that fails to parse logs an error and falls back to 0,
+        // because TryParse overwrites the default.
+        var s = dateStr.Split('-');
+        var year = 2000;
+        if (!int.TryParse(s[0], out year))
+        {
+            Debug.LogError("DateStringToDateTime year error:" + dateStr);
+        }
+
+        var month = 1;
+        if (!int.TryParse(s[1], out month))
+        {
+            Debug.LogError("DateStringToDateTime month error:" + dateStr);
+        }
+
+        var day = 1;
+        if (!int.TryParse(s[2], out day))
+        {
+            Debug.LogError("DateStringToDateTime day error:" + dateStr);
+        }
+
+        return new DateTime(year, month, day);
+    }
+
+    public static DateTime DateTimeSecondStringToDateTime(string dateStr)
+    {
+        // Expects "yyyy-MM-dd HH:mm:ss". A missing part throws an index error.
+        var x = dateStr.Split(' ');
+        var s = x[0].Split('-');
+        var s2 = x[1].Split(':');
+        var year = 2000;
+        if (!int.TryParse(s[0], out year))
+        {
+            Debug.LogError("DateStringToDateTime year error:" + dateStr);
+        }
+
+        var month = 1;
+        if (!int.TryParse(s[1], out month))
+        {
+            Debug.LogError("DateStringToDateTime month error:" + dateStr);
+        }
+
+        var day = 1;
+        if (!int.TryParse(s[2], out day))
+        {
+            Debug.LogError("DateStringToDateTime day error:" + dateStr);
+        }
+
+
+        var hour = 1;
+        if (!int.TryParse(s2[0], out hour))
+        {
+            Debug.LogError("DateStringToDateTime hour error:" + dateStr);
+        }
+
+        var mimute = 1;
+        if (!int.TryParse(s2[1], out mimute))
+        {
+            Debug.LogError("DateStringToDateTime min error:" + dateStr);
+        }
+
+        var second = 1;
+        if (!int.TryParse(s2[2], out second))
+        {
+            Debug.LogError("DateStringToDateTime second error:" + dateStr);
+        }
+
+        return new DateTime(year, month, day, hour, mimute, second);
+    }
+
+    public static string GetNow()
+    {
+        // Gives 14 digits, e.g. "20240102030405"-style yyyyMMddHHmmss.
+        return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss").Replace("-", "").Replace(":", "").Replace(" ", "");
+    }
+
+    public static string GetNowFormat()
+    {
+        return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using DG.Tweening;
+using com.ootii.SaveSystem;
+
+/// <summary>
+/// This start panel has no behaviour of its own.
+/// </summary>
+public class UIPanelStart : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
