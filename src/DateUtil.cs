@@ -8,9 +8,8 @@ public class DateUtil
 {
     public static string GetTodayDate()
     {
-        // The "d" format depends on culture, so the text is only comparable on the same device
-        // settings.
-        return DateTime.Now.ToString("d");
+        // "yyyy-M-d", the form DateStringToDateTime reads, the same on every culture.
+        return DateTime.Now.ToString("yyyy-M-d", System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static int DateDiff(DateTime dateStart, DateTime dateEnd)

@@ -104,7 +104,7 @@ public class UIPanelPrivacy : MonoBehaviour
         };
         // The login request goes out as an event; its result comes back on the same event ID and
         // is handled in OnWxLoginResult.
-        Events.SendEvent(Events.EVENT_WX_LOGIN, LitJson.JsonMapper.ToJson(kv, true));
+        Events.SendEvent(Events.EVENT_WX_LOGIN, LitJson.JsonMapper.ToJson(kv));
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_LOGIN_CLICK_WX, 1);
     }
 }

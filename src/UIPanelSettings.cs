@@ -156,8 +156,6 @@ public class UIPanelSettings : MonoBehaviour
 
     public void ClickLoginWeiXin()
     {
-        // The same event is used for the login request and its result, so this panel's own
-        // listener also receives this "{}" payload.
         Events.SendEvent(Events.EVENT_WX_LOGIN_INFO, "{}");
     }
 
@@ -165,8 +163,6 @@ public class UIPanelSettings : MonoBehaviour
     {
         string content = message.Data as string;
         Debug.Log("OnWxLoginResult:" + content);
-        // With the "{}" payload, the lookups below find no keys and throw before anything is
-        // saved.
         JsonData jsonData = JsonMapper.ToObject(content);
         if (UserInfoEntity.GetInstance() != null)
         {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using com.ootii.SaveSystem;
 
 /// <summary>
 /// This start panel has no behaviour of its own.

@@ -78,7 +78,7 @@ public class UserData
             // reset to its default.
             UserInfoEntity.GetInstance().remark = new GameInfoEntity();
             UserInfoEntity.GetInstance().remark.rank = level;
-            string remark = LitJson.JsonMapper.ToJson(UserInfoEntity.GetInstance().remark, true);
+            string remark = LitJson.JsonMapper.ToJson(UserInfoEntity.GetInstance().remark);
             UserInfoEntity.GetInstance().SaveToLocal();
             // Only the remark is sent; the empty strings are passed for every other field, and the
             // result of the call is ignored.

@@ -103,7 +103,7 @@ public class WordDataManager
             JsonData data = JsonMapper.ToObject(resultText);
             foreach (string key in data.Keys)
             {
-                string val = JsonMapper.ToJson(data[key], true);
+                string val = JsonMapper.ToJson(data[key]);
 
                 WordLevelInfo wl = WordLevelInfo.JsonToObject(val);
                 // Add throws if a key is already present, so the same package must not be loaded
@@ -169,5 +169,37 @@ public class WordDataManager
     public List<LevelGrade> GetLevelGrades()
     {
         return _levelGradesList;
+    }
+
+    /// <summary>
+    /// The grade of the first tier whose Cash reaches the amount (fen), or the highest grade if none does.
+    /// </summary>
+    public int CashToHeroLevel(int cash)
+    {
+        for (int i = 0; i < _levelGradesList.Count; i++)
+        {
+            LevelGrade levelGrade = _levelGradesList[i];
+            if (levelGrade.Cash >= cash)
+            {
+                return levelGrade.GetGrade();
+            }
+        }
+        return GetLevelMaxGrade().GetGrade();
+    }
+
+    /// <summary>
+    /// Returns the tier with the given grade number, or null if none has it.
+    /// </summary>
+    public LevelGrade GetHeroGradeByHeroLevel(int level)
+    {
+        for (int i = 0; i < _levelGradesList.Count; i++)
+        {
+            LevelGrade levelGrade = _levelGradesList[i];
+            if (levelGrade.GetGrade() == level)
+            {
+                return levelGrade;
+            }
+        }
+        return null;
     }
 }
