@@ -35,13 +35,14 @@ public class UIMessage : MonoBehaviour
     }
 
     /// <summary>
-    /// 消息框, bTwoBtn 为 true 时显示取消按钮; callback 收到 OK 或 CANCEL.
+    /// 消息框, bTwoBtn 为 true 时显示取消按钮; callback 收到 OK 或 CANCEL; height 未用.
     /// </summary>
     public static void ShowMiddleTwo(string title, string text, Action<int> callback, bool bTwoBtn, int height, string okText, string cancelText, TextAnchor anchor)
     {
         Instance._callback = callback;
         Instance.textTitle.text = title;
         Instance.textContent.text = text;
+        Instance.textContent.alignment = anchor;
         Instance.textOk.text = okText;
         Instance.textCancel.text = cancelText;
         Instance.btnCancel.SetActive(bTwoBtn);
