@@ -21,6 +21,6 @@ public static class UIBannerRedbagHint
         int level = UserData.GetCurrentLevel();
         LevelGrade grade = WordDataManager.Instance.GetLevelGradeOrMaxGrade(level);
         hint.gameObject.SetActive(true);
-        hint.GetComponentInChildren<Text>().text = string.Format("再过{0}关 {1}", grade.LevelTo - level + 1, grade.CashRewardHint);
+        hint.GetComponentInChildren<Text>(true).text = string.Format("再过{0}关 {1}", grade.LevelTo - level + 1, grade.CashRewardHint);
     }
 }
