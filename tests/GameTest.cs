@@ -61,4 +61,26 @@ public abstract class GameTest
     protected static string Screen { get { return Program.Screen(); } }
 
     protected static bool Shown(string path) { return Program.Find(path) != null; }
+
+    /// <summary>A cell of the shown level's grid.</summary>
+    protected static WordQuestionItemCom Cell(int x, int y) { return UIPanelGame.Instance.wordsQuestionItemCom[x, y]; }
+
+    /// <summary>Taps the shown tile with this text.</summary>
+    protected void Tap(string text)
+    {
+        int i = UIPanelGame.Instance.wordsAnswerItemCom.FindIndex(t => t.gameObject.activeSelf && t.GetText() == text);
+        Do("click PanelGame/AnswerRoot/" + i + " ClickItem");
+    }
+
+    /// <summary>Fills the selected blank with its right tile until no blank is selected.</summary>
+    protected void FillLevel()
+    {
+        foreach (var cell in UIPanelGame.Instance.wordsQuestionItemCom)
+            if (cell.GetWordState() == WordComState.SelectedEmpty)
+            {
+                Tap(cell.GetWordCorrent());
+                FillLevel();
+                return;
+            }
+    }
 }
