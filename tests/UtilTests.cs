@@ -13,6 +13,7 @@ public class UtilTests : GameTest
         Assert.Equal(90, DateUtil.SecondsDiff("2024-01-01 23:59:30", "2024-01-02 00:01:00"));
         Assert.Equal(new DateTime(2024, 3, 5), DateUtil.DateStringToDateTime("2024-3-5"));
         Assert.Equal(DateTime.Today, DateUtil.DateStringToDateTime(DateUtil.GetTodayDate()));
+        Assert.Equal(0, UserData.GetDaysHasPlay());
 
         Record.Exception(() => DateUtil.DateStringToDateTime("2024-x-5"));
         Assert.Contains("DateStringToDateTime month error:2024-x-5", logs);
