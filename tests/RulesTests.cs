@@ -20,7 +20,7 @@ public class RulesTests : GameTest
         UserData.SetLastRestoreTime(100f);
         UserData.AddEnergy(100);
         Assert.Equal(30, UserData.GetEnergy());
-        Assert.False(PlayerPrefs.HasKey("LAST_ENERGY_TIME"));
+        Assert.Equal(-1f, PlayerPrefs.GetFloat("LAST_ENERGY_TIME", -1f));
         UserData.RemoveEnergy(-5);
         Assert.Equal(30, UserData.GetEnergy());
         UserData.RemoveEnergy(50);

@@ -80,8 +80,6 @@ namespace UnityEngine
         internal bool isAssetRoot;
         private bool _active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -226,8 +224,6 @@ namespace UnityEngine
                 if (gameObject != null) Engine.Refresh(gameObject);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -288,23 +284,12 @@ namespace UnityEngine
             _parent.children.Add(this);
         }
 
-        public void SetAsFirstSibling()
-        {
-            if (_parent == null) return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(0, this);
-        }
-
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
     }
 
     /// <summary>Copies a hierarchy as Instantiate does, pointing references inside it at the copy.</summary>
@@ -422,7 +407,6 @@ namespace UnityEngine
             com.ootii.Messages.MessageDispatcher.Clear();
             context = new FrameContext();
             quitRequested = false;
-            Time.time = 0f;
             SynchronizationContext.SetSynchronizationContext(context);
         }
 
@@ -441,7 +425,6 @@ namespace UnityEngine
         {
             SynchronizationContext.SetSynchronizationContext(context);
             Time.deltaTime = dt;
-            Time.time += dt;
             foreach (var b in behaviours.ToList())
                 if (b.live && !b.started && b.enabled)
                 {
