@@ -72,20 +72,19 @@ public static class LeanTween
 
     public static LTDescr scale(GameObject go, Vector3 to, float time)
     {
-        Vector3 from = Vector3.zero;
-        var d = new LTDescr { target = go, time = time };
-        d.from = () => { from = go.transform.localScale; return 0f; };
-        d.apply = k => go.transform.localScale = Vector3.Lerp(from, to, k);
-        return Add(d);
+        return Tween(go, () => go.transform.localScale, v => go.transform.localScale = v, to, time);
     }
 
     public static LTDescr move(GameObject go, Vector3 to, float time)
     {
+        return Tween(go, () => go.transform.position, v => go.transform.position = v, to, time);
+    }
+
+    /// <summary>Moves a vector from its value when the tween starts (after its delay) to the target.</summary>
+    static LTDescr Tween(GameObject go, Func<Vector3> get, Action<Vector3> set, Vector3 to, float time)
+    {
         Vector3 from = Vector3.zero;
-        var d = new LTDescr { target = go, time = time };
-        d.from = () => { from = go.transform.position; return 0f; };
-        d.apply = k => go.transform.position = Vector3.Lerp(from, to, k);
-        return Add(d);
+        return Add(new LTDescr { target = go, time = time, from = () => { from = get(); return 0f; }, apply = k => set(Vector3.Lerp(from, to, k)) });
     }
 
     public static LTDescr value(GameObject go, Action<float> callback, float from, float to, float time)
