@@ -272,7 +272,8 @@ public static class Scene
         settings.imageHead = Img(info, "imageHead");
         settings.textNick = Label(info, "textNick");
         settings.textID = Label(info, "textID");
-        Btn(info, "ButtonLogin", "微信登录");
+        // In ZhuangYuan the account comes from the login panel and the server; only local flavours have this button
+        if (!SettingsData.IsProductionZhuangYuan()) Btn(info, "ButtonLogin", "微信登录");
     }
 
     static void BuildSign(GameObject go)

@@ -52,10 +52,10 @@ public class SettingsData
         return perPackageCount;
     }
 
-    // 本地版本: 每 rewardCashEveryLevel 关奖励现金, 其它关为 0
+    // 本地版本: 每 rewardCashEveryLevel 关奖励现金, 其它关和 debug 版本为 0
     public static int GetRewardCash(int level)
     {
-        if (level > 0 && level % rewardCashEveryLevel == 0)
+        if (!debug && level > 0 && level % rewardCashEveryLevel == 0)
             return rewardCash;
         return 0;
     }

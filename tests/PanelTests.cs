@@ -122,7 +122,7 @@ public class PanelTests : GameTest
     }
 
     [Fact]
-    public void SettingsShowProfileAndTakeWeChatProfileReply()
+    public void SettingsShowServerProfileWithoutWeChatButton()
     {
         Start();
         Login();
@@ -130,12 +130,22 @@ public class PanelTests : GameTest
         Do("click PanelMain ClickSettings");
         Assert.Contains("textNick: 玩家" + id, Screen);
         Assert.Contains("textID: ID:" + new string('0', 9 - id.Length) + id, Screen);
+        Assert.False(Shown("PanelSettings/UserInfo/ButtonLogin"));
+    }
+
+    [Fact]
+    public void LocalSettingsTakeWeChatProfileReply()
+    {
+        Start("ShenTong", true);
+        Do("click PanelMain ClickSettings");
+        Assert.True(Shown("PanelSettings/UserInfo/ButtonLogin"));
 
         // any loopback reply serves as the picture: the stand-in texture takes whatever bytes arrive
         var head = Config.serverUrl + "/head.png";
         Do("answer EVENT_WX_LOGIN_INFO {\"openid\":\"o_wx_profile_1\",\"nickname\":\"小明\",\"headimgurl\":\"" + head + "\"}");
         Assert.Contains("textNick: 小明", Screen);
         Assert.Contains("textID: ID:O_WX_PROFILE_1", Screen);
+        Assert.False(Shown("PanelSettings/UserInfo/ButtonLogin"));
         Assert.NotNull(GameObject.Find("Canvas/PanelSettings/UserInfo/imageHead").GetComponent<Image>().sprite);
         UserInfoEntity.LoadFromLocal();
         Assert.Equal("小明", UserInfoEntity.GetInstance().nickName);

@@ -116,7 +116,7 @@ public class PlayTests : GameTest
         StartLevel("ZhuangYuan");
         FillLevel();
         Assert.Contains("cashText: 0.1元", Screen);
-        Assert.Equal(10, UserData.GetTotalCash());
+        Assert.Equal(40, UserData.GetTotalCash());
         UserInfoEntity server = null;
         HttpConst.UpdateUserInfo("", "", "", "", "", "", "", (msg, user) => server = user);
         Do("show");
@@ -131,6 +131,17 @@ public class PlayTests : GameTest
         int score = int.Parse(Object.FindObjectOfType<UIPanelWin>().scoreText.text);
         Assert.InRange(score, 20, 49);
         Assert.False(Shown("PanelWin/btnDouble"));
+    }
+
+    [Fact]
+    public void WinOnCashLevelInLocalDebugGivesScoreInstead()
+    {
+        PlayerPrefs.SetInt("USER_LEVEL", 5);
+        StartLevel("Crazy", true);
+        FillLevel();
+        Assert.Contains("scoreText: 20", Screen);
+        Assert.Equal(20, UserData.GetTotalScore());
+        Assert.Equal(0, UserData.GetTotalCash());
     }
 
     [Fact]

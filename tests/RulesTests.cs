@@ -39,7 +39,7 @@ public class RulesTests : GameTest
         UserData.AddTotalScore(-10);
         UserData.AddTotalCash(-10);
         Assert.Equal(30, UserData.GetTotalScore());
-        Assert.Equal(15, UserData.GetTotalCash());
+        Assert.Equal(45, UserData.GetTotalCash());
         PlayerPrefs.SetInt("USER_LEVEL", 9);
         Assert.Equal(1, UserData.GetCurrentLevel());
     }

@@ -54,11 +54,17 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void WithdrawalChecksBalanceBeforeDaysThenPaysNewUserOnce()
+    public void WithdrawalPaysNewUserRedPacketOnceThenChecksBalanceBeforeDays()
     {
         Start();
         Login();
         Do("click PanelMain ClickTiXian");
+        Assert.Contains("textMoney: 0.3元", Screen);
+        Do("click PanelTiXian ClickTiXianMoney");
+        Assert.Contains("UIHintMessage: 恭喜您，提现成功!", logs);
+        Assert.Contains("textMoney: 0元", Screen);
+        Assert.False(Shown("PanelTiXian/rootNewWithDraw"));
+
         Do("click PanelTiXian/rootQuickWithDraw/Content/0 ClickBtn");
         Do("click PanelTiXian ClickTiXianMoney");
         Assert.Contains("UIHintMessage: 提现余额不足.", logs);
@@ -71,13 +77,7 @@ public class ServerTests : GameTest
         Do("click PanelTiXian/rootQuickWithDraw/Content/0 ClickBtn");
         Do("click PanelTiXian ClickTiXianMoney");
         Assert.Contains("UIHintMessage: 签到天数不够.", logs);
-
-        Do("click PanelTiXian/rootNewWithDraw/Content/0 ClickBtn");
-        Do("click PanelTiXian ClickTiXianMoney");
-        Assert.Contains("UIHintMessage: 恭喜您，提现成功!", logs);
-        Assert.Contains("textMoney: 0.3元", Screen);
-        Assert.Equal(30, UserInfoEntity.GetInstance().cashBalance);
-        Assert.False(Shown("PanelTiXian/rootNewWithDraw"));
+        Assert.Equal(60, UserInfoEntity.GetInstance().cashBalance);
     }
 
     [Fact]

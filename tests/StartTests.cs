@@ -66,6 +66,7 @@ public class StartTests : GameTest
         Assert.True(UserInfoEntity.HasLogin());
         Assert.False(Shown("PanelPrivacyLogin(Clone)"));
         Assert.True(Shown("PanelCashReward(Clone)"));
+        Assert.Contains("cashText: 0.3元", Screen);
 
         PlayerPrefs.DeleteKey("USER_INFO");
         UserInfoEntity.LoadFromLocal();
@@ -73,6 +74,7 @@ public class StartTests : GameTest
         Login();
         Assert.True(UserInfoEntity.HasLogin());
         Assert.False(Shown("PanelCashReward(Clone)"));
+        Assert.Contains("cashText: 0.3元", Screen);
     }
 
     [Fact]

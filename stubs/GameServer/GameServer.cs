@@ -174,7 +174,8 @@ public class GameServer
         if (!usersByCode.TryGetValue(code, out User u))
         {
             string id = (nextUserId++).ToString();
-            u = new User { userId = id, openId = "o_" + code, nickName = "玩家" + id };
+            // 新用户红包：正好是新用户提现的金额
+            u = new User { userId = id, openId = "o_" + code, nickName = "玩家" + id, cashBalance = NewUserOption[0].cash };
             usersByCode[code] = u;
             usersById[id] = u;
         }
