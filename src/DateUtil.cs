@@ -30,24 +30,27 @@ public class DateUtil
 
     public static DateTime DateStringToDateTime(string dateStr)
     {
-        // Expects "yyyy-M-d". A part that fails to parse logs an error and falls back to 0,
-        // because TryParse overwrites the default.
+        // Expects "yyyy-M-d". A part that fails to parse logs an error and falls back to its
+        // default.
         var s = dateStr.Split('-');
         var year = 2000;
         if (!int.TryParse(s[0], out year))
         {
+            year = 2000;
             Debug.LogError("DateStringToDateTime year error:" + dateStr);
         }
 
         var month = 1;
         if (!int.TryParse(s[1], out month))
         {
+            month = 1;
             Debug.LogError("DateStringToDateTime month error:" + dateStr);
         }
 
         var day = 1;
         if (!int.TryParse(s[2], out day))
         {
+            day = 1;
             Debug.LogError("DateStringToDateTime day error:" + dateStr);
         }
 
@@ -63,18 +66,21 @@ public class DateUtil
         var year = 2000;
         if (!int.TryParse(s[0], out year))
         {
+            year = 2000;
             Debug.LogError("DateStringToDateTime year error:" + dateStr);
         }
 
         var month = 1;
         if (!int.TryParse(s[1], out month))
         {
+            month = 1;
             Debug.LogError("DateStringToDateTime month error:" + dateStr);
         }
 
         var day = 1;
         if (!int.TryParse(s[2], out day))
         {
+            day = 1;
             Debug.LogError("DateStringToDateTime day error:" + dateStr);
         }
 

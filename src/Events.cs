@@ -42,6 +42,9 @@ public static class Events
     /// </summary>
     public static void SendEvent(string name, string json)
     {
-        new AndroidJavaClass("com.pelviza.utils.UtilSystem").CallStatic("sendEvent", name, json);
+        using (var jc = new AndroidJavaClass("com.pelviza.utils.UtilSystem"))
+        {
+            jc.CallStatic("sendEvent", name, json);
+        }
     }
 }

@@ -319,8 +319,13 @@ public class UIPanelGame : UIPanelBase
 
         var sender = message.Sender as WordAnswerItemCom;
 
-        // With no cell selected, the tile is still hidden by ClickItem, but CheckAnswer below then
-        // gets a null cell.
+        // With no cell selected, or with a correct cell selected, the tap fills nothing, so a
+        // completed idiom is never checked and counted again. The tile is still hidden by ClickItem.
+        if (currentSelectedQuestionItem == null || currentSelectedQuestionItem.GetWordState() == WordComState.Correct)
+        {
+            return;
+        }
+
         if (currentSelectedQuestionItem != null)
         {
             currentSelectedQuestionItem.SetWordState(WordComState.Finished);
@@ -642,8 +647,8 @@ public class UIPanelGame : UIPanelBase
     /// </summary>
     private bool CheckGameWin()
     {
-        // correctWordCount can be higher than the idiom count, because a full idiom is counted
-        // again each time a later tap checks its window.
+        // Each idiom is counted once: a correct cell is never filled again, so a completed window
+        // is not checked again.
         if (_wordLevelInfo.idiom.Count <= correctWordCount)
         {
             return true;
@@ -859,6 +864,12 @@ public class UIPanelGame : UIPanelBase
         if (UserData.GetEnergy() <= 0)
         {
             UIManager.OpenUI("PanelEnergyEmpty", false);
+            return;
+        }
+
+        // With no selected cell to hint, no energy is spent.
+        if (GetSelectedWord() == null)
+        {
             return;
         }
 

@@ -37,6 +37,7 @@ public class UIPanelGongZhongHao : MonoBehaviour
         if (null != jc)
         {
             jc.CallStatic("copyText", textContent.text);
+            jc.Dispose();
         }
     }
 }

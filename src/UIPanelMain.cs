@@ -117,7 +117,7 @@ public class UIPanelMain : UIPanelBase
 
     private void RefreshHintText()
     {
-        var levelGrade = WordDataManager.Instance.GetLevelGrade(UserData.GetCurrentLevel());
+        var levelGrade = WordDataManager.Instance.GetLevelGradeOrMaxGrade(UserData.GetCurrentLevel());
         // 进度显示
         if (SettingsData.IsProductionZhuangYuan())
         {

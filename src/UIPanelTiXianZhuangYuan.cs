@@ -193,9 +193,11 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
             _queryWithDrawEntity = entity;
             Refresh();
 
-            // After every load the first button is preselected. This throws if no section produced
-            // any button.
-            ClickBtn(listBtn[0]);
+            // After every load the first button is preselected, when any section produced one.
+            if (listBtn.Count > 0)
+            {
+                ClickBtn(listBtn[0]);
+            }
         });
     }
 
@@ -227,6 +229,12 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
 
     public void ClickTiXianMoney()
     {
+        // Nothing is selected until the withdrawal query has answered with an option.
+        if (selectedBtn == null)
+        {
+            return;
+        }
+
         // The balance check runs before the days check, so a player short on both sees the balance
         // message.
         if (selectedBtn._WithDrawEntity.cashAmount > _queryWithDrawEntity.cashBalance)

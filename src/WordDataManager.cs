@@ -106,9 +106,8 @@ public class WordDataManager
                 string val = JsonMapper.ToJson(data[key]);
 
                 WordLevelInfo wl = WordLevelInfo.JsonToObject(val);
-                // Add throws if a key is already present, so the same package must not be loaded
-                // twice.
-                _wordLevelInfos.Add(key, wl);
+                // A package loaded again, for a level it does not hold, sets the same keys again.
+                _wordLevelInfos[key] = wl;
             }
             return true;
         }
@@ -124,10 +123,9 @@ public class WordDataManager
         }
 
         // 2.加载关卡数据
-        if (LoadWordLevel(level))
+        if (LoadWordLevel(level) && _wordLevelInfos.TryGetValue(level.ToString(), out levelInfo))
         { // 开始新的一关
-            // Throws if the loaded package does not contain the requested level key.
-            return _wordLevelInfos[level.ToString()];
+            return levelInfo;
         }
 
         Debug.Log(string.Format("Error level: {0}", level));

@@ -75,6 +75,37 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void TileTapFillsNothingWithoutSelectionOrOnACorrectCell()
+    {
+        StartLevel();
+        // the reloaded level selects its first blank only after 0.2 s
+        Assert.Null(Program.Run("click PanelGame ClickReplay"));
+        Assert.Null(Program.Run("click PanelGame/AnswerRoot/0 ClickItem"));
+        Engine.RunUntilIdle();
+        Assert.DoesNotContain(logs, l => l.Contains("Exception"));
+
+        Do("click PanelGame ClickReplay");
+        Tap("声");
+        Tap("东");
+        Do("click PanelGame/GridRoot/2_3 ClickSelected");
+        Tap("西");
+        Assert.Equal(WordComState.Correct, Cell(2, 3).GetWordState());
+        Assert.Equal("声", Cell(2, 3).GetCurrentText());
+    }
+
+    [Fact]
+    public void HintWithoutSelectedBlankCostsNoEnergy()
+    {
+        StartLevel();
+        Tap("西");
+        Tap("东");
+        // the wrong cell takes the selection from the wrong-selected one, so no cell is selected
+        Do("click PanelGame/GridRoot/2_3 ClickSelected");
+        Do("click PanelGame ClickHintVoid");
+        Assert.Equal(9, UserData.GetEnergy());
+    }
+
+    [Fact]
     public void HintWithoutEnergyOpensEnergyEmpty()
     {
         StartLevel();
@@ -168,6 +199,10 @@ public class PlayTests : GameTest
         Do("type PanelGame/editText 100");
         Do("click PanelGame ClickReplay");
         Assert.Contains("levelText: 没有此关卡", Screen);
+        Do("type PanelGame/editText 0");
+        Do("click PanelGame ClickReplay");
+        Assert.Contains("levelText: 没有此关卡", Screen);
+        Assert.DoesNotContain(logs, l => l.Contains("Exception"));
     }
 
     [Fact]

@@ -17,6 +17,15 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void LevelPastTheLastRankShowsTheHighestRankHint()
+    {
+        PlayerPrefs.SetInt("USER_LEVEL", 12000);
+        Start("Crazy");
+        Assert.Contains("完成 11400 关", Screen);
+        Assert.DoesNotContain(logs, l => l.Contains("Exception"));
+    }
+
+    [Fact]
     public void BackClosesMessageBoxThenPopupThenAsksToQuit()
     {
         Start("ShenTong");

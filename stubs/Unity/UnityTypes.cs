@@ -286,11 +286,14 @@ namespace UnityEngine
     /// Stand-in for the Java bridge: a call to a class that has a stand-in here (found by its full name) goes to
     /// that class's static method; any other call is only printed.
     /// </summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         readonly string className;
 
         public AndroidJavaClass(string className) { this.className = className; }
+
+        /// <summary>No Java reference is held here, so there is nothing to release.</summary>
+        public void Dispose() { }
 
         public void CallStatic(string methodName, params object[] args)
         {
