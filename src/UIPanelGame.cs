@@ -321,15 +321,14 @@ public class UIPanelGame : UIPanelBase
 
         // With no cell selected, or with a correct cell selected, the tap fills nothing, so a
         // completed idiom is never checked and counted again. The tile is still hidden by ClickItem.
-        if (currentSelectedQuestionItem == null || currentSelectedQuestionItem.GetWordState() == WordComState.Correct)
-        {
-            return;
-        }
-
-        if (currentSelectedQuestionItem != null)
+        if (currentSelectedQuestionItem != null && currentSelectedQuestionItem.GetWordState() != WordComState.Correct)
         {
             currentSelectedQuestionItem.SetWordState(WordComState.Finished);
             currentSelectedQuestionItem.SetWordFinished(sender);
+        }
+        else
+        {
+            return;
         }
 
         if (sender != null)
