@@ -11,7 +11,7 @@ public class CoinToBagAnimation : MonoBehaviour
     // 飞行的金币模板
     public GameObject coin;
     // 飞行结束时读取并调用
-    public Action actionCompelete;
+    public Action actionComplete;
 
     public void StartAnimation()
     {
@@ -21,8 +21,8 @@ public class CoinToBagAnimation : MonoBehaviour
         LeanTween.move(go, transTarget.position, 0.5f).setOnComplete(() =>
         {
             Destroy(go);
-            var action = actionCompelete;
-            actionCompelete = null;
+            var action = actionComplete;
+            actionComplete = null;
             if (action != null) action();
         });
     }

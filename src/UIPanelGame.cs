@@ -255,7 +255,7 @@ public class UIPanelGame : UIPanelBase
             WordQuestionItemCom wordQuestionItemCom = wordsQuestionItemCom[posX, posY];
 
             wordQuestionItemCom.posXIndex = posX;
-            wordQuestionItemCom.poxYIndex = posY;
+            wordQuestionItemCom.posYIndex = posY;
             //先把文字修改为正确
             wordQuestionItemCom.SetWordCorrect(word);
 
@@ -510,7 +510,7 @@ public class UIPanelGame : UIPanelBase
     void CheckAnswer(WordQuestionItemCom wordQuestionItemCom, WordAnswerItemCom wordAnswerItemCom)
     {
         int indexX = wordQuestionItemCom.posXIndex;
-        int indexY = wordQuestionItemCom.poxYIndex;
+        int indexY = wordQuestionItemCom.posYIndex;
 
         //1、检查x轴
         var positionArray = MyUtility.GetPosStartArray(indexX, wordsQuestionItemCom.GetLength(0), 4);
@@ -520,7 +520,7 @@ public class UIPanelGame : UIPanelBase
 
         if (wordCheckStateX == WordCheckState.OK)
         {
-            PlayCorrectAnimaton(correctQuestionItemComs);
+            PlayCorrectAnimation(correctQuestionItemComs);
         }
         else
         if (wordCheckStateX == WordCheckState.ERROR)
@@ -536,7 +536,7 @@ public class UIPanelGame : UIPanelBase
 
         if (wordCheckStateY == WordCheckState.OK)
         {
-            PlayCorrectAnimaton(correctQuestionItemComs2);
+            PlayCorrectAnimation(correctQuestionItemComs2);
         }
         else
         if (wordCheckStateY == WordCheckState.ERROR)
@@ -628,8 +628,8 @@ public class UIPanelGame : UIPanelBase
             animComponent.transStart = transQuestionItem;
             animComponent.StartAnimation();
             // The callback is set after StartAnimation. It works only if the animation reads
-            // actionCompelete when it finishes, not when it starts.
-            animComponent.actionCompelete = action;
+            // actionComplete when it finishes, not when it starts.
+            animComponent.actionComplete = action;
         }
         else
         {
@@ -799,7 +799,7 @@ public class UIPanelGame : UIPanelBase
         return wordCheckState;
     }
 
-    void PlayCorrectAnimaton(WordQuestionItemCom[] wordQuestionItemComs)
+    void PlayCorrectAnimation(WordQuestionItemCom[] wordQuestionItemComs)
     {
         for (int i = 0; i < wordQuestionItemComs.Length; i++)
         {
@@ -897,7 +897,7 @@ public class UIPanelGame : UIPanelBase
             return false;
         }
         //当前选择的汉字
-        var word = target.GetWordCorrent();
+        var word = target.GetWordCorrect();
 
         WordAnswerItemCom wordAnswerItemCom = null;
 

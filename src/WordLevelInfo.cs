@@ -40,7 +40,7 @@ public class WordLevelInfo
         int maxRow = GetMaxRow();
         int maxColumn = GetMaxColumn();
         int maxRowColumn = (maxRow < maxColumn ? maxColumn : maxRow);
-        if (!HasZeorIndex())
+        if (!HasZeroIndex())
         {
             return maxRowColumn;
         }
@@ -82,7 +82,7 @@ public class WordLevelInfo
     /// </summary>
     public int GetPosX(int index)
     {
-        if (HasZeorIndex())
+        if (HasZeroIndex())
         {
             return posx[index];
         }
@@ -93,7 +93,7 @@ public class WordLevelInfo
     }
     public int GetPosY(int index)
     {
-        if (HasZeorIndex())
+        if (HasZeroIndex())
         {
             return posy[index];
         }
@@ -105,7 +105,7 @@ public class WordLevelInfo
 
 
     // 是否含有0索引
-    public bool HasZeorIndex()
+    public bool HasZeroIndex()
     {
         if (posx.Contains(0))
         {

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class WordQuestionItemCom : MonoBehaviour
 {
-    private GameObject unSlectedObj;
+    private GameObject unSelectedObj;
     private GameObject selectedObj;
     private GameObject wordNormalObj;
     private GameObject wordWrongObj;
@@ -24,13 +24,13 @@ public class WordQuestionItemCom : MonoBehaviour
     public WordAnswerItemCom currentSelectWordAnswerItemCom;
     private WordComState initWordState;
     public int posXIndex = -1;
-    public int poxYIndex = -1;
+    public int posYIndex = -1;
 
     void Awake()
     {
         // The child order is fixed by the prefab: 0 unselected, 1 selected, 2 normal, 3 wrong, 4
         // wrong-selected, 5 finished, 6 correct; reordering the children breaks every state.
-        unSlectedObj = transform.GetChild(0).gameObject;
+        unSelectedObj = transform.GetChild(0).gameObject;
         selectedObj = transform.GetChild(1).gameObject;
         wordNormalObj = transform.GetChild(2).gameObject;
         wordWrongObj = transform.GetChild(3).gameObject;
@@ -92,7 +92,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.Normal:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(false);
+                unSelectedObj.SetActive(false);
                 selectedObj.SetActive(false);
                 wordNormalObj.SetActive(true);
                 wordWrongObj.SetActive(false);
@@ -102,7 +102,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.Correct:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(false);
+                unSelectedObj.SetActive(false);
                 selectedObj.SetActive(false);
                 wordNormalObj.SetActive(false);
                 wordWrongObj.SetActive(false);
@@ -112,7 +112,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.Finished:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(false);
+                unSelectedObj.SetActive(false);
                 selectedObj.SetActive(false);
                 wordNormalObj.SetActive(false);
                 wordWrongObj.SetActive(false);
@@ -122,7 +122,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.Wrong:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(false);
+                unSelectedObj.SetActive(false);
                 selectedObj.SetActive(false);
                 wordNormalObj.SetActive(false);
                 wordWrongObj.SetActive(true);
@@ -132,7 +132,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.UnSelected:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(true);
+                unSelectedObj.SetActive(true);
                 selectedObj.SetActive(false);
                 wordNormalObj.SetActive(false);
                 wordWrongObj.SetActive(false);
@@ -142,7 +142,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.SelectedEmpty:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(false);
+                unSelectedObj.SetActive(false);
                 selectedObj.SetActive(true);
                 wordNormalObj.SetActive(false);
                 wordWrongObj.SetActive(false);
@@ -152,7 +152,7 @@ public class WordQuestionItemCom : MonoBehaviour
                 break;
             case WordComState.WrongSelected:
                 gameObject.SetActive(true);
-                unSlectedObj.SetActive(false);
+                unSelectedObj.SetActive(false);
                 selectedObj.SetActive(false);
                 wordNormalObj.SetActive(false);
                 wordWrongObj.SetActive(false);
@@ -201,7 +201,7 @@ public class WordQuestionItemCom : MonoBehaviour
         textCorrect.text = _word;
     }
 
-    public string GetWordCorrent()
+    public string GetWordCorrect()
     {
         return textCorrect.text;
     }

@@ -78,7 +78,7 @@ public abstract class GameTest
         foreach (var cell in UIPanelGame.Instance.wordsQuestionItemCom)
             if (cell.GetWordState() == WordComState.SelectedEmpty)
             {
-                Tap(cell.GetWordCorrent());
+                Tap(cell.GetWordCorrect());
                 FillLevel();
                 return;
             }
