@@ -32,23 +32,23 @@ public class DateUtil
     {
         // Expects "yyyy-M-d". A part that fails to parse logs an error and falls back to its
         // default.
-        var s = dateStr.Split('-');
+        var dateParts = dateStr.Split('-');
         var year = 2000;
-        if (!int.TryParse(s[0], out year))
+        if (!int.TryParse(dateParts[0], out year))
         {
             year = 2000;
             Debug.LogError("DateStringToDateTime year error:" + dateStr);
         }
 
         var month = 1;
-        if (!int.TryParse(s[1], out month))
+        if (!int.TryParse(dateParts[1], out month))
         {
             month = 1;
             Debug.LogError("DateStringToDateTime month error:" + dateStr);
         }
 
         var day = 1;
-        if (!int.TryParse(s[2], out day))
+        if (!int.TryParse(dateParts[2], out day))
         {
             day = 1;
             Debug.LogError("DateStringToDateTime day error:" + dateStr);
@@ -60,25 +60,25 @@ public class DateUtil
     public static DateTime DateTimeSecondStringToDateTime(string dateStr)
     {
         // Expects "yyyy-MM-dd HH:mm:ss". A missing part throws an index error.
-        var x = dateStr.Split(' ');
-        var s = x[0].Split('-');
-        var s2 = x[1].Split(':');
+        var dateAndTime = dateStr.Split(' ');
+        var dateParts = dateAndTime[0].Split('-');
+        var timeParts = dateAndTime[1].Split(':');
         var year = 2000;
-        if (!int.TryParse(s[0], out year))
+        if (!int.TryParse(dateParts[0], out year))
         {
             year = 2000;
             Debug.LogError("DateStringToDateTime year error:" + dateStr);
         }
 
         var month = 1;
-        if (!int.TryParse(s[1], out month))
+        if (!int.TryParse(dateParts[1], out month))
         {
             month = 1;
             Debug.LogError("DateStringToDateTime month error:" + dateStr);
         }
 
         var day = 1;
-        if (!int.TryParse(s[2], out day))
+        if (!int.TryParse(dateParts[2], out day))
         {
             day = 1;
             Debug.LogError("DateStringToDateTime day error:" + dateStr);
@@ -86,24 +86,24 @@ public class DateUtil
 
 
         var hour = 1;
-        if (!int.TryParse(s2[0], out hour))
+        if (!int.TryParse(timeParts[0], out hour))
         {
             Debug.LogError("DateStringToDateTime hour error:" + dateStr);
         }
 
-        var mimute = 1;
-        if (!int.TryParse(s2[1], out mimute))
+        var minute = 1;
+        if (!int.TryParse(timeParts[1], out minute))
         {
             Debug.LogError("DateStringToDateTime min error:" + dateStr);
         }
 
         var second = 1;
-        if (!int.TryParse(s2[2], out second))
+        if (!int.TryParse(timeParts[2], out second))
         {
             Debug.LogError("DateStringToDateTime second error:" + dateStr);
         }
 
-        return new DateTime(year, month, day, hour, mimute, second);
+        return new DateTime(year, month, day, hour, minute, second);
     }
 
     public static string GetNow()

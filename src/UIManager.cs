@@ -40,13 +40,13 @@ public static class UIManager
     }
 
     /// <summary>
-    /// 从 Resources 加载界面盖在当前界面上; flag 为 true 时返回键不关闭它.
+    /// 从 Resources 加载界面盖在当前界面上; bKeepOnBack 为 true 时返回键不关闭它.
     /// </summary>
-    public static void OpenUIPrefab(string name, bool flag = false)
+    public static void OpenUIPrefab(string name, bool bKeepOnBack = false)
     {
         GameObject go = Object.Instantiate(Resources.Load<GameObject>(name), GetCanvas());
         go.SetActive(true);
-        if (!flag) popups.Add(go);
+        if (!bKeepOnBack) popups.Add(go);
     }
 
     public static bool HasUIPanel(string name)

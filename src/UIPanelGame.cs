@@ -188,11 +188,11 @@ public class UIPanelGame : UIPanelBase
         {
             // This is the row number of the tile. Rows stack downward from the root, each one box
             // height tall.
-            int jLenth = i / eachLimitCount;
+            int rowIndex = i / eachLimitCount;
 
             GameObject obj = Instantiate(go) as GameObject;
             RectTransform rect = obj.transform as RectTransform;
-            rect.position = new Vector3(i % eachLimitCount * perSize + perSize / 2, 0 - jLenth * perAnswerBoxHeight - perAnswerBoxHeight / 2, 0);
+            rect.position = new Vector3(i % eachLimitCount * perSize + perSize / 2, 0 - rowIndex * perAnswerBoxHeight - perAnswerBoxHeight / 2, 0);
 
             rect.sizeDelta = new Vector2(perSize, perAnswerBoxHeight);
 
@@ -399,9 +399,9 @@ public class UIPanelGame : UIPanelBase
                 {
                     // Within a column, y is walked from top to bottom, because higher y means
                     // higher on screen.
-                    for (int x = indexYArray[i] + 4 - 1; x >= indexYArray[i]; x--)
+                    for (int y = indexYArray[i] + 4 - 1; y >= indexYArray[i]; y--)
                     {
-                        var wordQuestionItemTempCom = wordsQuestionItemCom[indexX, x];
+                        var wordQuestionItemTempCom = wordsQuestionItemCom[indexX, y];
 
                         if (wordQuestionItemTempCom.GetWordState() == WordComState.None)
                             break;
@@ -442,48 +442,48 @@ public class UIPanelGame : UIPanelBase
     {
         // The search order is the cell's own row and column, then the row and column of each cell
         // in the completed idioms, then the first blank on the board.
-        var wordQuestionItemCom1 = FindNextUnselected(wordQuestionItemCom);
+        var nextQuestionItemCom = FindNextUnselected(wordQuestionItemCom);
 
-        if (wordQuestionItemCom1 == null)
+        if (nextQuestionItemCom == null)
         {
             if (wordQuestionItemComsX != null && wordQuestionItemComsX.Length > 0)
             {
                 //完成词组的上下寻找
                 for (int i = 0; i < wordQuestionItemComsX.Length; i++)
                 {
-                    wordQuestionItemCom1 = FindNextUnselected(wordQuestionItemComsX[i]);
+                    nextQuestionItemCom = FindNextUnselected(wordQuestionItemComsX[i]);
 
-                    if (wordQuestionItemCom1)
+                    if (nextQuestionItemCom)
                         break;
                 }
             }
         }
-        if (wordQuestionItemCom1 == null)
+        if (nextQuestionItemCom == null)
         {
             if (wordQuestionItemComsY != null && wordQuestionItemComsY.Length > 0)
             {             
                 //完成词组的左右寻找
                 for (int i = 0; i < wordQuestionItemComsY.Length; i++)
                 {
-                    wordQuestionItemCom1 = FindNextUnselected(wordQuestionItemComsY[i]);
+                    nextQuestionItemCom = FindNextUnselected(wordQuestionItemComsY[i]);
 
-                    if (wordQuestionItemCom1)
+                    if (nextQuestionItemCom)
                         break;
                 }
             }
         }
 
-        if (wordQuestionItemCom1 == null)
+        if (nextQuestionItemCom == null)
         {
-            wordQuestionItemCom1 = FindNextDefault();
+            nextQuestionItemCom = FindNextDefault();
         }
 
-        if (wordQuestionItemCom1)
+        if (nextQuestionItemCom)
         {
             // With no blank left, nothing is selected and currentSelectedQuestionItem keeps its
             // old value.
-            wordQuestionItemCom1.SetWordState(WordComState.SelectedEmpty);
-            currentSelectedQuestionItem = wordQuestionItemCom1;
+            nextQuestionItemCom.SetWordState(WordComState.SelectedEmpty);
+            currentSelectedQuestionItem = nextQuestionItemCom;
         }      
     }
     //还原当前格子状态为默认状态
@@ -513,35 +513,35 @@ public class UIPanelGame : UIPanelBase
         int indexY = wordQuestionItemCom.posYIndex;
 
         //1、检查x轴
-        var positionArray = MyUtility.GetPosStartArray(indexX, wordsQuestionItemCom.GetLength(0), 4);
+        var positionArrayX = MyUtility.GetPosStartArray(indexX, wordsQuestionItemCom.GetLength(0), 4);
 
-        WordQuestionItemCom[] correctQuestionItemComs;
-        var wordCheckStateX = CheckRowColumnWords(positionArray, true, indexY, wordQuestionItemCom, wordAnswerItemCom, out correctQuestionItemComs);
+        WordQuestionItemCom[] correctQuestionItemComsX;
+        var wordCheckStateX = CheckRowColumnWords(positionArrayX, true, indexY, wordQuestionItemCom, wordAnswerItemCom, out correctQuestionItemComsX);
 
         if (wordCheckStateX == WordCheckState.OK)
         {
-            PlayCorrectAnimation(correctQuestionItemComs);
+            PlayCorrectAnimation(correctQuestionItemComsX);
         }
         else
         if (wordCheckStateX == WordCheckState.ERROR)
         {
-            PlayErrorAnimation(correctQuestionItemComs);
+            PlayErrorAnimation(correctQuestionItemComsX);
         }
 
         //2、检查Y轴
-        var positionArray2 = MyUtility.GetPosStartArray(indexY, wordsQuestionItemCom.GetLength(1), 4);
+        var positionArrayY = MyUtility.GetPosStartArray(indexY, wordsQuestionItemCom.GetLength(1), 4);
 
-        WordQuestionItemCom[] correctQuestionItemComs2;
-        var wordCheckStateY = CheckRowColumnWords(positionArray2, false, indexX, wordQuestionItemCom, wordAnswerItemCom, out correctQuestionItemComs2);
+        WordQuestionItemCom[] correctQuestionItemComsY;
+        var wordCheckStateY = CheckRowColumnWords(positionArrayY, false, indexX, wordQuestionItemCom, wordAnswerItemCom, out correctQuestionItemComsY);
 
         if (wordCheckStateY == WordCheckState.OK)
         {
-            PlayCorrectAnimation(correctQuestionItemComs2);
+            PlayCorrectAnimation(correctQuestionItemComsY);
         }
         else
         if (wordCheckStateY == WordCheckState.ERROR)
         {
-            PlayErrorAnimation(correctQuestionItemComs2);
+            PlayErrorAnimation(correctQuestionItemComsY);
         }
 
         //3、检查是否胜利
@@ -657,7 +657,7 @@ public class UIPanelGame : UIPanelBase
     /// <summary>
     /// 检查横竖区域是否正确
     /// </summary>
-    public WordCheckState CheckRowColumnWords(List<int> listPos, bool xAix, int posAnotherIndex, WordQuestionItemCom wordQuestionItemCom, WordAnswerItemCom wordAnswerItemCom, out WordQuestionItemCom[] correctQuestionItemComs)
+    public WordCheckState CheckRowColumnWords(List<int> listPos, bool xAxis, int posAnotherIndex, WordQuestionItemCom wordQuestionItemCom, WordAnswerItemCom wordAnswerItemCom, out WordQuestionItemCom[] correctQuestionItemComs)
     {
         // This returns the state of the last window that was checked, not the worst one. An OK
         // found early can be replaced by a later ERROR or UNSURE.
@@ -671,20 +671,20 @@ public class UIPanelGame : UIPanelBase
             int pos = listPos[i];
 
             //取出来一个词组
-            WordQuestionItemCom wordQuestionItemCom1 = xAix ? wordsQuestionItemCom[pos, posAnotherIndex]
+            WordQuestionItemCom wordQuestionItemCom1 = xAxis ? wordsQuestionItemCom[pos, posAnotherIndex]
                                                             :
                                                             wordsQuestionItemCom[posAnotherIndex, pos + 3];
 
-            WordQuestionItemCom wordQuestionItemCom2 = xAix ? wordsQuestionItemCom[pos + 1, posAnotherIndex]
+            WordQuestionItemCom wordQuestionItemCom2 = xAxis ? wordsQuestionItemCom[pos + 1, posAnotherIndex]
                                                             :
                                                             wordsQuestionItemCom[posAnotherIndex, pos + 2];
 
-            WordQuestionItemCom wordQuestionItemCom3 = xAix ? wordsQuestionItemCom[pos + 2, posAnotherIndex]
+            WordQuestionItemCom wordQuestionItemCom3 = xAxis ? wordsQuestionItemCom[pos + 2, posAnotherIndex]
                                                             :
                                                             wordsQuestionItemCom[posAnotherIndex, pos + 1];
 
 
-            WordQuestionItemCom wordQuestionItemCom4 = xAix ? wordsQuestionItemCom[pos + 3, posAnotherIndex]
+            WordQuestionItemCom wordQuestionItemCom4 = xAxis ? wordsQuestionItemCom[pos + 3, posAnotherIndex]
                                                             :
                                                             wordsQuestionItemCom[posAnotherIndex, pos];
 
@@ -702,9 +702,9 @@ public class UIPanelGame : UIPanelBase
             var first = wordQuestionItemCom1.GetCurrentText();
             var second = wordQuestionItemCom2.GetCurrentText();
             var third = wordQuestionItemCom3.GetCurrentText();
-            var fouth = wordQuestionItemCom4.GetCurrentText();
+            var fourth = wordQuestionItemCom4.GetCurrentText();
 
-            wordCheckState = _wordLevelInfo.CheckAnswer(first, second, third, fouth);
+            wordCheckState = _wordLevelInfo.CheckAnswer(first, second, third, fourth);
 
             //判断词组是否正确
             if (wordCheckState == WordCheckState.OK)
@@ -1021,14 +1021,14 @@ public class UIPanelGame : UIPanelBase
     void CheckAutoFill()
     {
         //修改表面为已选中， 并记下来多少个已经修改过的
-        int xIndex = wordsQuestionItemCom.GetLength(0);
-        int yIndex = wordsQuestionItemCom.GetLength(1);
+        int xLength = wordsQuestionItemCom.GetLength(0);
+        int yLength = wordsQuestionItemCom.GetLength(1);
 
-        for (int i = 0; i < xIndex; i++)
+        for (int i = 0; i < xLength; i++)
         {
             // The loop ends at length - 3, so every four-cell window fits inside the grid. For a
             // size-8 grid, j goes from 0 to 4.
-            for (int j = 0; j < yIndex - 3; j++)
+            for (int j = 0; j < yLength - 3; j++)
             {
 
                 // Column windows are passed from top to bottom, in the same order
@@ -1044,9 +1044,9 @@ public class UIPanelGame : UIPanelBase
             }
         }
 
-        for (int i = 0; i < yIndex; i++)
+        for (int i = 0; i < yLength; i++)
         {
-            for (int j = 0; j < xIndex - 3; j++)
+            for (int j = 0; j < xLength - 3; j++)
             {
                 if (Check(wordsQuestionItemCom[j, i],
                     wordsQuestionItemCom[j + 1, i],
@@ -1081,9 +1081,9 @@ public class UIPanelGame : UIPanelBase
         var first = wordQuestionItemCom1.GetCurrentText();
         var second = wordQuestionItemCom2.GetCurrentText();
         var third = wordQuestionItemCom3.GetCurrentText();
-        var fouth = wordQuestionItemCom4.GetCurrentText();
+        var fourth = wordQuestionItemCom4.GetCurrentText();
 
-        var wordCheckState = _wordLevelInfo.CheckAnswer(first, second, third, fouth);
+        var wordCheckState = _wordLevelInfo.CheckAnswer(first, second, third, fourth);
 
         //判断词组是否正确
         if (wordCheckState == WordCheckState.OK)

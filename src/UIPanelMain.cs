@@ -235,20 +235,20 @@ public class UIPanelMain : UIPanelBase
 
     public void ClickStartCMGame()
     {
-        AndroidJavaClass unity3DPlayer = new AndroidJavaClass("com.pelviza.utils.UtilSystem");
-        if (unity3DPlayer != null)
+        AndroidJavaClass jc = new AndroidJavaClass("com.pelviza.utils.UtilSystem");
+        if (jc != null)
         {
-            unity3DPlayer.CallStatic("startCMGameActivity");
+            jc.CallStatic("startCMGameActivity");
         }
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_START_CMGAME, 1);
     }
 
     public void ClickStartLetoGame()
     {
-        AndroidJavaClass unity3DPlayer = new AndroidJavaClass("com.pelviza.utils.UtilSystem");
-        if (unity3DPlayer != null)
+        AndroidJavaClass jc = new AndroidJavaClass("com.pelviza.utils.UtilSystem");
+        if (jc != null)
         {
-            unity3DPlayer.CallStatic("startLetoGameCenter");
+            jc.CallStatic("startLetoGameCenter");
         }
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_START_LETOGAME, 1);
     }

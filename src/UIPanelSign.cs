@@ -29,7 +29,7 @@ public class UIPanelSign : MonoBehaviour
         // The task query result is stored but never read in this class.
         HttpConst.QueryUserTask("6000",
             (ret, taskInfo) => { taskInfoEntity = taskInfo; });
-        HttpConst.QuerySignToday((ret1, signInfo) =>
+        HttpConst.QuerySignToday((ret, signInfo) =>
         {
             signInfoEntity = signInfo;
             Refresh();

@@ -15,10 +15,10 @@ public class UIPanelWebview : MonoBehaviour
     public static GameObject openUI(string url, string title = "")
     {
         // The Java class only exists on Android.
-        var publicClass = new AndroidJavaClass("com.pelviza.utils.UtilSystem");
-        if (publicClass != null)
+        var jc = new AndroidJavaClass("com.pelviza.utils.UtilSystem");
+        if (jc != null)
         {
-            publicClass.CallStatic("startWebView", url);
+            jc.CallStatic("startWebView", url);
         }
 
         return null;

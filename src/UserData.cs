@@ -131,21 +131,21 @@ public class UserData
     /// </summary>
     public static int GetDaysHasPlay()
     {
-        DateTime date1 = DateUtil.DateStringToDateTime(GetFirstPlayDate());
-        DateTime date2 = DateUtil.DateStringToDateTime(DateUtil.GetTodayDate());
-        return DateUtil.DateDiff(date1, date2);
+        DateTime dateFirst = DateUtil.DateStringToDateTime(GetFirstPlayDate());
+        DateTime dateToday = DateUtil.DateStringToDateTime(DateUtil.GetTodayDate());
+        return DateUtil.DateDiff(dateFirst, dateToday);
     }
 
     // 第一次打开界面的日期
     public static string GetFirstPlayDate()
     {
-        string play_date = PlayerPrefs.GetString("FIRST_DATE", "");
-        if (string.IsNullOrEmpty(play_date))
+        string playDate = PlayerPrefs.GetString("FIRST_DATE", "");
+        if (string.IsNullOrEmpty(playDate))
         {
-            play_date = DateUtil.GetTodayDate();
-            PlayerPrefs.SetString("FIRST_DATE", play_date);
+            playDate = DateUtil.GetTodayDate();
+            PlayerPrefs.SetString("FIRST_DATE", playDate);
         }
-        return play_date;
+        return playDate;
     }
 
     public static int GetTotalScore()

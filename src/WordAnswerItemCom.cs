@@ -45,11 +45,11 @@ public class WordAnswerItemCom : MonoBehaviour
 
     public void Hide()
     {
-        var scaleX = 0.1f;
+        var scaleXY = 0.1f;
 
         // The tile shrinks and is then deactivated. The scale is reset to one so that Show starts
         // again from full size.
-        LeanTween.scale(transform as RectTransform, new Vector3(scaleX, scaleX, 1), 0.1f).setDelay(0.1f).setOnComplete(() =>
+        LeanTween.scale(transform as RectTransform, new Vector3(scaleXY, scaleXY, 1), 0.1f).setDelay(0.1f).setOnComplete(() =>
         {
          
             //还原大小
@@ -83,9 +83,9 @@ public class WordAnswerItemCom : MonoBehaviour
     }
     public void PlayHideAnimation()
     {
-        var scaleX = 0.1f;
+        var scaleXY = 0.1f;
 
-        LeanTween.scale(transform as RectTransform, new Vector3(scaleX, scaleX, 1), 0.1f).setDelay(0.1f).setOnComplete(() =>
+        LeanTween.scale(transform as RectTransform, new Vector3(scaleXY, scaleXY, 1), 0.1f).setDelay(0.1f).setOnComplete(() =>
         {
             //还原大小
             transform.localScale = Vector3.one;
