@@ -61,7 +61,7 @@ public class MyTest : MonoBehaviour
         GameObject parent = GameObject.Find("Canvas");
         // Relies on objects named Canvas and Canvas/Button existing in the scene; Find returns
         // null otherwise.
-        GameObject goldAniGo = Instantiate(prefabGoldAddAni1, parent.transform) as GameObject;
+        GameObject goldAniGo = Instantiate(prefabGoldAddAni1, parent.transform);
         GoldAddAni1 goldAni = goldAniGo.GetComponent<GoldAddAni1>();
         goldAni.transTarget = GameObject.Find("Canvas/Button").transform;
         goldAni.action = () =>
@@ -73,7 +73,7 @@ public class MyTest : MonoBehaviour
     public void ClickTest2()
     {
         GameObject parent = GameObject.Find("Canvas");
-        GameObject goldAniGo = Instantiate(prefabGoldAddAni2, parent.transform) as GameObject;
+        GameObject goldAniGo = Instantiate(prefabGoldAddAni2, parent.transform);
         GoldAddAni2 goldAni = goldAniGo.GetComponent<GoldAddAni2>();
         goldAni.transStart = transStart;
         goldAni.transTarget = GameObject.Find("Canvas/Button1").transform;
@@ -86,7 +86,7 @@ public class MyTest : MonoBehaviour
     public void ClickTest3()
     {
         GameObject parent = GameObject.Find("Canvas");
-        GameObject goldAniGo = Instantiate(prefabGoldAddAni2Min, parent.transform) as GameObject;
+        GameObject goldAniGo = Instantiate(prefabGoldAddAni2Min, parent.transform);
         // Uses the smaller prefab with the same GoldAddAni2 component as ClickTest2.
         GoldAddAni2 goldAni = goldAniGo.GetComponent<GoldAddAni2>();
         goldAni.transStart = transStart;

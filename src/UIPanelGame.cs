@@ -113,15 +113,13 @@ public class UIPanelGame : UIPanelBase
 
         wordsQuestionItemCom = new WordQuestionItemCom[rowColumnCount, rowColumnCount];
 
-        var go = prefabWordQuestionItem;
-
         for (int x = 0; x < rowColumnCount; x++)
         {
 
             for (int y = 0; y < rowColumnCount; y++)
             {
 
-                GameObject obj = Instantiate(go) as GameObject;
+                GameObject obj = Instantiate(prefabWordQuestionItem);
 
                 obj.name = string.Format("{0}_{1}", x, y);
 
@@ -182,15 +180,13 @@ public class UIPanelGame : UIPanelBase
 
         wordsAnswerItemCom = new List<WordAnswerItemCom>();
 
-        var go = prefabWordAnswerItem;
-
         for (int i = 0; i < _wordLevelInfo.answer.Count; i++)
         {
             // This is the row number of the tile. Rows stack downward from the root, each one box
             // height tall.
             int rowIndex = i / eachLimitCount;
 
-            GameObject obj = Instantiate(go) as GameObject;
+            GameObject obj = Instantiate(prefabWordAnswerItem);
             RectTransform rect = obj.transform as RectTransform;
             rect.position = new Vector3(i % eachLimitCount * perSize + perSize / 2, 0 - rowIndex * perAnswerBoxHeight - perAnswerBoxHeight / 2, 0);
 

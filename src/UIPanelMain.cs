@@ -162,7 +162,7 @@ public class UIPanelMain : UIPanelBase
             // 移动到右上角位置之后的回调函数，加载游戏
             if (UserData.CheckNeedRevertTotalScore(UserData.GetCurrentLevel()))
             {
-                UIMessage.Show("温馨提示", string.Format("此关卡您已闯关，已获取元宝将被扣除。\n再接再厉，更多元宝奖励等你来拿."));
+                UIMessage.Show("温馨提示", "此关卡您已闯关，已获取元宝将被扣除。\n再接再厉，更多元宝奖励等你来拿.");
             }
             WordGameMgr.Instance.LoadLevel(UserData.GetCurrentLevel());
         });

@@ -159,7 +159,7 @@ public class UIPanelWin : UIPanelBase
 
     public void OnEventAddEnergy(int intParam, string strParam)
     {
-        MyUtility.PlayScaleAnimator(objEnergy, objEnergy.transform, () => { UserData.AddEnergy(2); });
+        MyUtility.PlayScaleAnimator(objEnergy, objEnergy.transform, () => { UserData.AddEnergy(UserData.ENERGY_COUNT_PER_TIME); });
     }
 
     public void ClickDoubleReward()

@@ -11,12 +11,10 @@ public class UserData
     public const int ENERGY_COUNT_PER_TIME = 2;
 
     /// <summary>
-    /// Overwrites the stored score for the level rather than adding to it; the value read first is
-    /// not used.
+    /// Overwrites the stored score for the level rather than adding to it.
     /// </summary>
     public static void AddLevelScore(int level, int score)
     {
-        int currScore = GetLevelScore(level);
         PlayerPrefs.SetInt("LEVEL_SCORE_" + level, score);
     }
 

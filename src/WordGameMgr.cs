@@ -10,7 +10,6 @@ public class WordGameMgr : MonoBehaviour
 
     void Awake()
     {
-        var dateTime = DateUtil.GetNow();
         Instance = this;
         Config.Init();
         UIManager.OpenUI("PanelStart", true);

@@ -258,7 +258,7 @@ public class WordQuestionItemCom : MonoBehaviour
         // SelectedEmpty and WrongSelected react.
         if (currentState == WordComState.Correct
             || currentState == WordComState.Normal
-            || currentState == default(WordComState)
+            || currentState == WordComState.None
             || currentState == WordComState.Wrong
             || currentState == WordComState.Finished)
         {
