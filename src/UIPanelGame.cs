@@ -279,11 +279,11 @@ public class UIPanelGame : UIPanelBase
         //创建下方底部的答案列表
         MyRandom<WordAnswerItemCom> myRandom = new MyRandom<WordAnswerItemCom>(wordsAnswerItemCom.ToArray());
 
-        var wordsAnswerItemComTemp = myRandom.GetDisruptedItemsList();
+        var shuffledAnswerItemComs = myRandom.GetDisruptedItemsList();
 
         for (int i = 0; i < wordsAnswerItemCom.Count; i++)
         {
-            WordAnswerItemCom wordAnswerItemCom = wordsAnswerItemComTemp[i];
+            WordAnswerItemCom wordAnswerItemCom = shuffledAnswerItemComs[i];
 
 
             var index = _wordLevelInfo.answer[i];

@@ -103,11 +103,11 @@ public class WordDataManager
             JsonData data = JsonMapper.ToObject(resultText);
             foreach (string key in data.Keys)
             {
-                string val = JsonMapper.ToJson(data[key]);
+                string levelJson = JsonMapper.ToJson(data[key]);
 
-                WordLevelInfo wl = WordLevelInfo.JsonToObject(val);
+                WordLevelInfo wordLevelInfo = WordLevelInfo.JsonToObject(levelJson);
                 // A package loaded again, for a level it does not hold, sets the same keys again.
-                _wordLevelInfos[key] = wl;
+                _wordLevelInfos[key] = wordLevelInfo;
             }
             return true;
         }
